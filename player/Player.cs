@@ -253,11 +253,18 @@ public static class Player
         button("goHome", main.panelResult);
         button("share", main.panelResult);
         main.adObject = node("adObject", main.panelResult);
-        button("openBrowser", main.adObject).gameObject.name = "AdNeko";
-        button("goApp", main.adObject).gameObject.name = "AdApp";
-        button("goApp", main.adObject).gameObject.name = "AdTerasene";
-        button("openBrowser", main.adObject).gameObject.name = "AdTwitter";
+        banner("AdNeko", "openBrowser", main.adObject);
+        banner("AdApp", "goApp", main.adObject);
+        banner("AdTerasene", "goApp", main.adObject);
+        banner("AdTwitter", "openBrowser", main.adObject);
         main.textAdDetail = add<Text>("textAdDetail", main.panelResult);
+    }
+
+    static void banner(string name, string method, GameObject adObject)
+    {
+        var go = button(method, adObject).gameObject;
+        go.name = name;
+        go.AddComponent<Image>().sprite = new Sprite { name = name };
     }
 
     /// <summary>

@@ -152,6 +152,9 @@ public class HomeController : MonoBehaviour {
 	void Start () {
 		// セーブデータを読み込み
 		GameManager.load();
+		// サウンド
+		soundController = GetComponent<SoundController>();
+		soundController.loadBookSound();
 
 		// ダイアログ
 		panelOpen.SetActive(false);;
@@ -240,10 +243,12 @@ public class HomeController : MonoBehaviour {
 		// 解放済み
 		if(GameManager.isBookOpen(GameManager.listInfo[selectIndex].id)){
 			currentInfo = GameManager.listInfo[selectIndex];
+			soundController.seBookChange.Play();
 			// 画面を現在の情報を元にセット
 			changeTheme();
 		}else{
 			// 未解放
+			soundController.seBookSelect.Play();
 			// 開く確認表示
 			showBook(selectIndex);
 		}
@@ -315,6 +320,7 @@ public class HomeController : MonoBehaviour {
 			currentInfo = tmpItemInfo;
 			// 開封
 			GameManager.openBook (currentInfo.id );
+			soundController.seBookOpen.Play();
 			// お金減らす
 			GameManager.subMoney(currentInfo.money);
 			// お金更新表示

@@ -470,11 +470,11 @@ public class MainController : MonoBehaviour
             return null;
         }
 
-        Tower baseTower = layerTower.transform.GetChild(0).GetComponent<Tower>();
+        Tower baseTower = null;
         for (int i = 0; i < layerTower.transform.childCount; i++)
         {
             Tower t = layerTower.transform.GetChild(i).GetComponent<Tower>();
-            if (t.transform.position.y > baseTower.transform.position.y)
+            if (!t.dead && (baseTower == null || t.transform.position.y > baseTower.transform.position.y))
             {
                 baseTower = t;
             }

@@ -28,11 +28,14 @@ namespace GoogleMobileAds.Api
     {
         bool loaded;
 
+#pragma warning disable CS0067 // no ad network here to load, fail or leave for
+
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<GoogleMobileAds.Common.AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
+#pragma warning restore CS0067
 
         public InterstitialAd(string adUnitId)
         {

@@ -51,16 +51,16 @@ namespace UnityEngine
             return copy;
         }
 
-        // Like Unity's serialisation: plain values and object references are copied, other
-        // members keep what the new component's initialisers gave them.
+        // Like Unity's serialisation: the script's plain values and object references are copied,
+        // other members keep what the new component's initialisers gave them.
         static void copyFields(Object source, Object copy, Dictionary<Object, Object> copies)
         {
-            for (var type = source.GetType(); type != typeof(Component); type = type.BaseType)
+            for (var type = source.GetType(); type != typeof(Component) && type != typeof(MonoBehaviour); type = type.BaseType)
             {
                 var flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
                 foreach (var field in type.GetFields(flags))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) != 0 || !(field.FieldType.IsValueType || field.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(field.FieldType)))
+                    if (!(field.FieldType.IsValueType || field.FieldType == typeof(string) || typeof(Object).IsAssignableFrom(field.FieldType)))
                     {
                         continue;
                     }
@@ -148,7 +148,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool started;
+        internal bool started;
 
         public static void print(object message)
         {
