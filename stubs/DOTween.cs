@@ -12,16 +12,11 @@ namespace DG.Tweening
         Linear,
     }
 
-    public class Tween
-    {
-        public float timeScale = 1f;
-    }
-
     /// <summary>
     /// Moves one Vector3 of a transform to its end over the duration, with jumps where asked.
     /// A relative tween ends at where the value stands when the tween starts plus its end.
     /// </summary>
-    public class Tweener : Tween
+    public class Tweener
     {
         readonly Func<Vector3> getter;
         readonly Action<Vector3> setter;
@@ -71,11 +66,13 @@ namespace DG.Tweening
     }
 
     /// <summary>
-    /// Plays by itself from the frame after it is made: its steps run in order over their
+    /// Plays by itself once it is made, moved on by each frame: its steps run in order over their
     /// durations, callbacks when they are reached.
     /// </summary>
-    public class Sequence : Tween
+    public class Sequence
     {
+        public float timeScale = 1f;
+
         class Step
         {
             public float at;

@@ -32,7 +32,7 @@ namespace UnityEngine
         /// </summary>
         public static float Range(float min, float max)
         {
-            return min + (float)random.NextDouble() * (max - min);
+            return min + random.Next(1000001) / 1000000f * (max - min);
         }
 
         /// <summary>
