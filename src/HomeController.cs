@@ -390,7 +390,12 @@ public class HomeController : MonoBehaviour {
 		string title = "汝も神々の戦いに参加しようぞクマ\n " + GameDefine.SHARE_TAG;
 		string url = "\nDL→ " + GameDefine.URL_SHARE_APP;
 		// ソーシャルコネクタ
-		SocialConnector.SocialConnector.Share(title + url, "",imagePath(GameDefine.SHARE_IMAGE));
+		// スクショはフレームの最後に書かれるので、書かれてからシェア
+		Sequence seq = DOTween.Sequence();
+		seq.AppendInterval(0.5f);
+		seq.AppendCallback(() => {
+			SocialConnector.SocialConnector.Share(title + url, "",imagePath(GameDefine.SHARE_IMAGE));
+		});
 	}
 	/*
 	 ファイルパスを返却

@@ -1,5 +1,6 @@
 // Stand-in for the SocialConnector plug-in: prints what the phone's share sheet would get.
 using System;
+using System.IO;
 
 namespace SocialConnector
 {
@@ -7,7 +8,7 @@ namespace SocialConnector
     {
         public static void Share(string text, string url, string textureUrl)
         {
-            Console.WriteLine("Share: " + text.Replace("\n", "\\n") + " | url: " + url + " | image: " + textureUrl);
+            Console.WriteLine("Share: " + text.Replace("\n", "\\n") + " | url: " + url + " | image: " + (File.Exists(textureUrl) ? textureUrl : "(no file at " + textureUrl + ")"));
         }
     }
 }

@@ -76,7 +76,7 @@ public class HomeTests
     public void aboutOpensTheStoreAndShareHandsOnAScreenshot()
     {
         var folder = installHome();
-        var output = Play.run("goApp tera", "goAbout", "goApp kumavs", "goApp terasene", "closeAbout", "share");
+        var output = Play.run("goApp tera", "goAbout", "goApp kumavs", "goApp terasene", "closeAbout", "share", "wait 1");
         Assert.Contains("goApp can't be pressed now", output);
         Assert.Contains("textAppMsg: 我がこれまでに作りしゲームもよろしクマ！", output);
         Assert.Contains("OpenURL: " + GameDefine.URL_APP_KUMAVS, output);

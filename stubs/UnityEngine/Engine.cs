@@ -55,7 +55,7 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: each live, active MonoBehaviour gets Start once before its first Update,
-        /// then the tweens move on.
+        /// then the tweens move on, and last the screenshots asked for are written.
         /// </summary>
         public static void frame(float step)
         {
@@ -79,6 +79,7 @@ namespace UnityEngine
                 call(behaviour, "Update");
             }
             DOTween.update(Time.deltaTime);
+            ScreenCapture.endOfFrame();
         }
 
         static bool isLive(GameObject go)

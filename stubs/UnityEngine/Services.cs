@@ -161,13 +161,24 @@ namespace UnityEngine
 
     public static class ScreenCapture
     {
+        static readonly List<string> asked = new List<string>();
+
         /// <summary>
-        /// Writes a blank placeholder image into persistentDataPath.
+        /// Asks for a blank placeholder image in persistentDataPath, written at the end of the frame.
         /// </summary>
         public static void CaptureScreenshot(string filename)
         {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, filename), new byte[0]);
+            asked.Add(filename);
+        }
+
+        internal static void endOfFrame()
+        {
+            foreach (var filename in asked)
+            {
+                Directory.CreateDirectory(Application.persistentDataPath);
+                File.WriteAllBytes(Path.Combine(Application.persistentDataPath, filename), new byte[0]);
+            }
+            asked.Clear();
         }
     }
 
