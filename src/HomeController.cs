@@ -492,6 +492,8 @@ public class HomeController : MonoBehaviour {
 		string appId = GameDefine.ADMOB_ANDROID;
 	#elif UNITY_IPHONE
 		string appId = GameDefine.ADMOB_IOS;
+	#else
+		string appId = "unexpected_platform";
 	#endif
 		GoogleMobileAds.Api.MobileAds.Initialize(appId);
 	}
