@@ -13,7 +13,11 @@ public class Tower : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        seqMove = DOTween.Sequence();
+        // move() runs before Start, so the climb it made is kept.
+        if (seqMove == null)
+        {
+            seqMove = DOTween.Sequence();
+        }
     }
 
     // Update is called once per frame
@@ -30,6 +34,8 @@ public class Tower : MonoBehaviour
         // Marked dead before the 1-second sink, so the flag is already true while the tower is
         // still visible.
         dead = true;
+        // The climb stops so that only the sink moves the tower.
+        seqMove.Kill();
 
         var seq = DOTween.Sequence();
         // Moves down 10 units relative to the current position, then destroys the object.

@@ -123,6 +123,14 @@ namespace DG.Tweening
         }
 
         /// <summary>
+        /// Stops the sequence where it stands.
+        /// </summary>
+        public void Kill()
+        {
+            DOTween.playing.Remove(this);
+        }
+
+        /// <summary>
         /// Moves the sequence on; true once it has played to its end.
         /// </summary>
         internal bool update(float deltaTime)
@@ -155,7 +163,7 @@ namespace DG.Tweening
 
     public static class DOTween
     {
-        static readonly List<Sequence> playing = new List<Sequence>();
+        internal static readonly List<Sequence> playing = new List<Sequence>();
 
         public static Sequence Sequence()
         {
