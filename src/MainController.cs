@@ -217,7 +217,7 @@ public class MainController : MonoBehaviour
                     });
                     seqThunder.timeScale = 2.0f;
 
-                    tower.destoryTower();
+                    tower.destroyTower();
 
                     if(tower.head.transform.position.y < saveLine.transform.position.y)
                     {
@@ -260,7 +260,7 @@ public class MainController : MonoBehaviour
                         towerCnt++;
                         if(towerCnt != 0 && towerCnt % 10 == 0)
                         {
-                            sc();
+                            captureScreen();
                         }
                         int score = calcScore(tower);
                         soulNow += score;
@@ -305,8 +305,8 @@ public class MainController : MonoBehaviour
                             });
                         }
 
-                        int rappple = UnityEngine.Random.Range(0, appleRandomMax);
-                        if(rappple == 0)
+                        int appleRandom = UnityEngine.Random.Range(0, appleRandomMax);
+                        if(appleRandom == 0)
                         {
                             GameObject item = Instantiate(prefabItem, new Vector3(tower.head.transform.position.x, 0.0f, 0.0f), Quaternion.identity);
                             Sequence seq = DOTween.Sequence();
@@ -326,7 +326,7 @@ public class MainController : MonoBehaviour
 
         if (gameState == GameState.GamePlay)
         {
-            int nextWave = isWave();
+            int nextWave = getWave();
             if (wave < nextWave)
             {
                 wave = nextWave;
@@ -570,7 +570,7 @@ public class MainController : MonoBehaviour
 
         if(towerCnt < 10)
         {
-            sc();
+            captureScreen();
         }
 
         if(GameManager.currentItemInfo.id == "book_dot")
@@ -589,7 +589,7 @@ public class MainController : MonoBehaviour
         }
     }
 
-    private void sc()
+    private void captureScreen()
     {
         ScreenCapture.CaptureScreenshot(GameDefine.SHARE_IMAGE);
     }
@@ -625,7 +625,7 @@ public class MainController : MonoBehaviour
         return Application.persistentDataPath + "/" + imagepath;
     }
 
-    private int isWave()
+    private int getWave()
     {
         int ret = 1;
 

@@ -30,7 +30,7 @@ public class Tower : MonoBehaviour
         
     }
     
-    public void destoryTower(){
+    public void destroyTower(){
         // Marked dead before the 1-second sink, so the flag is already true while the tower is
         // still visible.
         dead = true;
