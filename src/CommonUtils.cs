@@ -32,13 +32,11 @@ public class CommonUtils {
     }
 
     public static string todayTimeStr() {
-        var result = DateTime.Now.ToString(TIME_FORMAT);
-        return result;
+        return DateTime.Now.ToString(TIME_FORMAT);
     }
    
     public static DateTime strToDateTime(string str){
         // Throws FormatException if str does not match TIME_FORMAT exactly.
-        var dt = DateTime.ParseExact(str, TIME_FORMAT, null);
-        return dt;
+        return DateTime.ParseExact(str, TIME_FORMAT, null);
     }
 }

@@ -83,8 +83,7 @@ public class GameManager {
 
    
     public static bool isBookOpen(string bookId){
-        var result = PrefUtils.loadBookOpened(bookId);
-        return result;
+        return PrefUtils.loadBookOpened(bookId);
         	
     }
 

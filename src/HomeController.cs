@@ -157,14 +157,14 @@ public class HomeController : MonoBehaviour {
 		soundController.loadBookSound();
 
 		// ダイアログ
-		panelOpen.SetActive(false);;
-		panelAbout.SetActive(false);;
-		panelReview.SetActive(false);;
+		panelOpen.SetActive(false);
+		panelAbout.SetActive(false);
+		panelReview.SetActive(false);
 
 		// リスト作成（未開封には鍵）
 		for (int i = 0 ; i < GameManager.listInfo.Count; i++) {
 			ItemInfo item = GameManager.listInfo[i];
-			BookListItem listItem = (BookListItem)Instantiate(prefabListItem, Vector3.zero, Quaternion.identity);
+			BookListItem listItem = Instantiate(prefabListItem, Vector3.zero, Quaternion.identity);
 			listItem.transform.parent = this.contents.transform;
 			listItem.transform.localScale = new Vector3(1f,1f,1f);
 			// 画像セット
@@ -365,7 +365,7 @@ public class HomeController : MonoBehaviour {
 		textAppMsg.text = "我がこれまでに作りしゲームもよろしクマ！\n（GooglePlayを開きますクマ）";
 	}
 	private void closeAboutDialog(){
-		panelAbout.SetActive(false);;
+		panelAbout.SetActive(false);
 	}
 	
 
@@ -373,13 +373,13 @@ public class HomeController : MonoBehaviour {
 	 開く本ダイアログを閉じる
 	 */
 	private void closeBookDialog(){
-		panelOpen.SetActive(false);;
+		panelOpen.SetActive(false);
 	}
 	/*
 	 開く本ダイアログ
 	 */
 	private void openBookDialog(){
-		panelOpen.SetActive(true);;
+		panelOpen.SetActive(true);
 	}
 	
 	/*
@@ -413,7 +413,6 @@ public class HomeController : MonoBehaviour {
 	 */
 	public void goApp(string tag){
 		#if UNITY_ANDROID
-		string url = string.Empty;
 		if(tag == "tera"){
 			openBrowser(GameDefine.URL_APP_TERA);
 		}else if(tag == "kumanta"){

@@ -88,7 +88,7 @@ public class MainController : MonoBehaviour
         prefabItem = Resources.Load(prefabPath + "/ItemApple", typeof(GameObject)) as GameObject;
         prefabCloud = Resources.Load(prefabPath + "/Cloud", typeof(GameObject)) as GameObject;
 
-        Font fontTheme = (Font)Resources.Load<Font>("Fonts/" + GameManager.currentItemInfo.font);
+        Font fontTheme = Resources.Load<Font>("Fonts/" + GameManager.currentItemInfo.font);
         
         applyText(textSoul, fontTheme, GameManager.currentItemInfo.fontColor);
         applyText(textMsg, fontTheme, GameManager.currentItemInfo.fontColor);
@@ -102,8 +102,8 @@ public class MainController : MonoBehaviour
         kuma = Instantiate(prefabKuma, new Vector3(-2.0f, 4.7f, 0.0f), Quaternion.identity);
         kumaBasePosition = kuma.transform.position;
 
-        GameObject go = Instantiate(prefabBg, new Vector3(0f, 0f, 0f), Quaternion.identity);
-        GameObject goCloud = Instantiate(prefabCloud, new Vector3(0f, 5.13f, 0f), Quaternion.identity);
+        Instantiate(prefabBg, new Vector3(0f, 0f, 0f), Quaternion.identity);
+        Instantiate(prefabCloud, new Vector3(0f, 5.13f, 0f), Quaternion.identity);
 
         panelResult.SetActive(false);
 
@@ -755,7 +755,7 @@ public class MainController : MonoBehaviour
         string objectId = PrefUtils.loadUserId();
         int score = PrefUtils.loadHiscore();
         int scoreSum = PrefUtils.loadScoreSum();
-        int playCnt = PrefUtils.loadPlayCnt();;
+        int playCnt = PrefUtils.loadPlayCnt();
 
         NCMBObject m = new NCMBObject("ranking");
         m["score"] = score;
@@ -804,7 +804,7 @@ public class MainController : MonoBehaviour
                     else
                     {
                     Debug.Log("ranking get success");
-                        int rank = (int)count + 1;
+                        int rank = count + 1;
                         NCMBQuery<NCMBObject> all = new NCMBQuery<NCMBObject>("ranking");
                         all.CountAsync((int allCount, NCMBException eAllCount) => {
                             if (eAllCount != null)

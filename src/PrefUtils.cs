@@ -36,8 +36,7 @@ public class PrefUtils : MonoBehaviour
     }
 
     public static int loadMoney() {
-        int money = PlayerPrefs.GetInt(KEY_MONEY, 0);
-        return money;
+        return PlayerPrefs.GetInt(KEY_MONEY, 0);
     }
     public static void saveMoney(int money){
         PlayerPrefs.SetInt(KEY_MONEY, money);
@@ -97,8 +96,7 @@ public class PrefUtils : MonoBehaviour
 
     public static string loadUserId(){
         // Returns an empty string when no user id is stored.
-        var result = PlayerPrefs.GetString(KEY_USER_ID, string.Empty);
-        return result;
+        return PlayerPrefs.GetString(KEY_USER_ID, string.Empty);
     }
 
     public static void savePlayCnt(int cnt){
@@ -106,8 +104,7 @@ public class PrefUtils : MonoBehaviour
     }
 
     public static int loadPlayCnt(){
-        var result = PlayerPrefs.GetInt(KEY_PLAY_CNT, 0);
-        return result;
+        return PlayerPrefs.GetInt(KEY_PLAY_CNT, 0);
     }
 
 
@@ -118,8 +115,7 @@ public class PrefUtils : MonoBehaviour
 	}
 
 	public static int loadHiscore(){
-		var result = PlayerPrefs.GetInt(KEY_HISCORE, 0);
-		return result;
+		return PlayerPrefs.GetInt(KEY_HISCORE, 0);
 	}
 
 	public static void saveTheme(string bookId){
@@ -129,8 +125,7 @@ public class PrefUtils : MonoBehaviour
 	public static string loadTheme(){
 		// "Normal" is returned when nothing is saved. GameManager treats an unmatched value as the
 		// first book.
-		var result = PlayerPrefs.GetString(KEY_THEME, "Normal");
-		return result;
+		return PlayerPrefs.GetString(KEY_THEME, "Normal");
 	}
 
     public static void saveScoreSum(int score)
@@ -140,8 +135,7 @@ public class PrefUtils : MonoBehaviour
 
     public static int loadScoreSum()
     {
-        var result = PlayerPrefs.GetInt(KEY_SCORE_SUM, 0);
-        return result;
+        return PlayerPrefs.GetInt(KEY_SCORE_SUM, 0);
     }
 
     public static bool loadReviewDone()
