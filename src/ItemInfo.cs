@@ -6,7 +6,7 @@ using UnityEngine;
 public class ItemInfo{
 
     /// <summary>
-    /// id looks up the book and forms its PlayerPrefs unlock key. money is its price in coins.
+    /// id looks up the book and forms its PlayerPrefs unlock key. money is its price in apples.
     /// theme names the Sounds subfolder.
     /// </summary>
     public ItemInfo(string id, string bookImg, string title, string godName, string msg, string img, 
